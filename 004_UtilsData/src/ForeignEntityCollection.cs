@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Utils.Data
+{
+    public class ForeignEntityCollection: List<ForeignEntity>
+    {
+    }
+}

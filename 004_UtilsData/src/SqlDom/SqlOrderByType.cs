@@ -1,0 +1,9 @@
+namespace Utils.Data.SqlDom
+{
+    public enum SqlOrderByType { 
+        [ToString("ASC")]
+        Assending ,
+        [ToString("DESC")]
+        Dessending
+    }
+}

@@ -1,0 +1,11 @@
+namespace Utils.Collections
+{
+    /// <summary>
+    /// Descending negates each comparison in SortableList.Sort.
+    /// </summary>
+    public enum SortDirection
+    {
+        Ascending,
+        Descending
+    }
+}

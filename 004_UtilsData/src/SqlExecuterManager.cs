@@ -226,7 +226,7 @@ namespace Utils.Data
                     DbDataReader reader = command.ExecuteReader();
 
                     // Single Value Entity
-                    if (entity.Type == DataEntityObjectType.Single)
+                    if (entity.Type == DataEntityObjectType.Item)
                     {
                         // Only the first row is mapped; further rows are ignored. With no rows the
                         // object is left unchanged.

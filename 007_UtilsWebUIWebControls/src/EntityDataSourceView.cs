@@ -28,9 +28,9 @@ namespace Utils.Web.UI.WebControls
         {
             var prop = _dataSource.EntityType.GetProperty(sortExpression.Split(' ')[0]);
             if(sortExpression.Split(' ').Length == 1)
-                _dataSource.DataSource = _dataSource.DataSource.OfType<object>().OrderBy(o=>prop.GetValue(o, null)).ToArray();
+                _dataSource.DataSource = ((IEnumerable)_dataSource.DataSource).OfType<object>().OrderBy(o=>prop.GetValue(o, null)).ToArray();
             else
-                _dataSource.DataSource = _dataSource.DataSource.OfType<object>().OrderByDescending(o => prop.GetValue(o, null)).ToArray();
+                _dataSource.DataSource = ((IEnumerable)_dataSource.DataSource).OfType<object>().OrderByDescending(o => prop.GetValue(o, null)).ToArray();
         }
         public EntityDataSourceView(IDataSource owner, string viewName)
             : base(owner, viewName)

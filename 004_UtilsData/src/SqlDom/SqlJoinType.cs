@@ -6,11 +6,17 @@ namespace Utils.Data.SqlDom
 	/// </summary>
 	public enum SqlJoinType
 	{
+		[ToString("INNER JOIN")]
 		InnerJoin,
+		[ToString("FULL OUTER JOIN")]
 		OuterJoin,
+		[ToString("LEFT OUTER JOIN")]
 		LeftOuterJoin,
+		[ToString("RIGHT OUTER JOIN")]
 		RightOuterJoin,
+		[ToString("CROSS JOIN")]
 		CrossJoin,
+		[ToString("NATURAL JOIN")]
 		NaturalJoin
 	};
 }

@@ -319,8 +319,8 @@ namespace Utils.Data
         {
             DbCommand command = _connection.CreateCommand();
 
-            // Parameters are added before the text is read. Statements only read their state here,
-            // so the order does not change the text.
+            // Parameters are added before the text is read, because GetParams renames a key that
+            // the command already holds and the text then names the new key.
             statment.GetParams(command);
             // Set the command text
             command.CommandText = statment.ToString();

@@ -191,8 +191,8 @@ namespace Utils.Data.Excel
             int pagesize)
         {
             _commandText = "SELECT * FROM [" + CheckSheetName(sheetName) +
-                "$A" + startIndex + ":Z" + startIndex + "" +
-                pagesize + 
+                "$A" + startIndex + ":Z" + (startIndex +
+                pagesize) + 
                 "]";
         }
 

@@ -7,7 +7,7 @@ namespace Utils.Data.SqlDom
         private SqlColumnsCollection _columns=new SqlColumnsCollection();
         private SqlWhereCollection _whereClause=new SqlWhereCollection();
         private SqlFromClause _fromClause = new SqlFromClause();
-        private SqlColumnsCollection _orderBy = new SqlColumnsCollection();
+        private SqlColumnsCollection _orderBy = new SqlColumnsCollection(true);
 
         public SelectSqlStatment()
         {
@@ -69,7 +69,7 @@ namespace Utils.Data.SqlDom
 
             if (IsDistinct)
             {
-                script.Append(" DISRINCT ");
+                script.Append(" DISTINCT ");
             }
 
             script.Append(Columns.ToString());

@@ -55,7 +55,7 @@ namespace Utils.Data.SqlDom
                 {
                     SqlSetValueClause clause = item as SqlSetValueClause;
                     DbParameter param = command.CreateParameter();
-                    param.ParameterName = clause.Entry.Key.ToString();
+                    param.ParameterName = clause.UniqueKey(command);
                     param.Value = HelperStringFormater.IfNullReturnDBNull(clause.Entry.Value);
                     command.Parameters.Add(param);
                 }

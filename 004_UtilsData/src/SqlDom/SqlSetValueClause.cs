@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Data.Common;
 
 namespace Utils.Data.SqlDom
 {
@@ -39,6 +40,19 @@ namespace Utils.Data.SqlDom
                 _value.Value = value;
                 _value.Key = HelperStringFormater.FormatParam(Column.ColumnName);
             }
+        }
+
+        /// <summary>
+        /// Renames the key when the command already holds it (key0, key1, ...), as
+        /// SqlWhereCollection does, so that ToString names the new key.
+        /// </summary>
+        internal string UniqueKey(DbCommand command)
+        {
+            string key = _value.Key.ToString();
+            for (int x = 0; command.Parameters.Contains(key); x++)
+                key = _value.Key.ToString() + x.ToString();
+            _value.Key = key;
+            return key;
         }
 
         bool _useInlineValues;

@@ -44,7 +44,8 @@ namespace Utils.Images.Sqlite
             // Only the first matching row is read, so PictureID is expected to be unique.
             sql.WhereClause.Add(Picture.PictureIDColumn, ID);
 
-            DbDataReader dr = CreateManager(sql).ExecuteDataReader();
+            // Disposing the reader closes it and the connection it holds.
+            using (DbDataReader dr = CreateManager(sql).ExecuteDataReader())
             if (dr.Read())
             {
                 // A NULL Picture column comes back as DBNull, and the byte[] cast then throws

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Utils.Web.SchemaValidator
 {
@@ -16,7 +17,7 @@ namespace Utils.Web.SchemaValidator
         }
 
         /// <summary>
-        /// Null or empty text passes and every other value fails.
+        /// Null or empty text passes; any other value must parse with DateFormat.
         /// </summary>
         public override bool Validate(object obj)
         {
@@ -24,7 +25,8 @@ namespace Utils.Web.SchemaValidator
             {
                 return true;
             }
-            return false;
+            DateTime date;
+            return DateTime.TryParseExact(obj.ToString(), DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
         }
     }
 }

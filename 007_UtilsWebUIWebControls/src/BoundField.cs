@@ -108,6 +108,20 @@ namespace Utils.Web.UI.WebControls
             cell.Controls[0].ID = ID;
         }
 
+        /// <summary>
+        /// Mono's base keeps the edit TextBox only when the cell holds exactly one control, so with
+        /// validators or a calendar button beside it the TextBox is bound here.
+        /// </summary>
+        protected override void OnDataBindField(object sender, EventArgs e)
+        {
+            var cell = sender as DataControlFieldCell;
+            var box = cell != null && cell.Controls.Count > 1 ? cell.Controls[0] as TextBox : null;
+            if (box == null)
+                base.OnDataBindField(sender, e);
+            else
+                box.Text = ApplyFormatInEditMode ? FormatDataValue(GetValue(cell.NamingContainer), false) : Convert.ToString(GetValue(cell.NamingContainer));
+        }
+
         #endregion
 
     }

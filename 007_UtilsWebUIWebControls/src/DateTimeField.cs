@@ -6,6 +6,8 @@ using System.ComponentModel;
 using System.Web.UI;
 using System.Web;
 using AjaxControlToolkit;
+
+[assembly: WebResource("ZALVATIA.Web.Resources.Images.Calendar.png", "image/png")]
 namespace Utils.Web.UI.WebControls
 {
     /// <summary>

@@ -101,7 +101,8 @@ namespace Utils.Web.UI.WebControls
                 object oVal = values[prop.Name] ?? keys[prop.Name];
                 if (oVal != null && prop.CanWrite)
                 {
-                    oVal = Convert.ChangeType(oVal, prop.PropertyType);
+                    // As in ExecuteInsert, a Nullable<T> property takes the value converted to T.
+                    oVal = Convert.ChangeType(oVal, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
                     prop.SetValue(t, oVal, null);
                 }
             }

@@ -95,6 +95,14 @@ namespace Utils.Tests
         }
 
         [Fact]
+        public void ForeignEntity_ShowsItsName()
+        {
+            var entities = new Utils.Data.ForeignEntityCollection { new Utils.Data.ForeignEntity { ID = 7, Name = "Blue" } };
+            Assert.Equal("Blue", entities[0].ToString());
+            Assert.Null(new Utils.Data.ForeignEntity { ID = 8 }.ToString());
+        }
+
+        [Fact]
         public void StoredProcedure_WritesTheCreateScript()
         {
             var proc = new SqlStoredProcedure { ProcName = "GetAdults" };

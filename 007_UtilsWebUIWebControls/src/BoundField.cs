@@ -117,9 +117,12 @@ namespace Utils.Web.UI.WebControls
             var cell = sender as DataControlFieldCell;
             var box = cell != null && cell.Controls.Count > 1 ? cell.Controls[0] as TextBox : null;
             if (box == null)
+            {
                 base.OnDataBindField(sender, e);
-            else
-                box.Text = ApplyFormatInEditMode ? FormatDataValue(GetValue(cell.NamingContainer), false) : Convert.ToString(GetValue(cell.NamingContainer));
+                return;
+            }
+            object value = GetValue(cell.NamingContainer);
+            box.Text = ApplyFormatInEditMode ? FormatDataValue(value, false) : Convert.ToString(value);
         }
 
         #endregion

@@ -75,7 +75,7 @@ namespace Utils.Tests
 
     public class SqlStatmentManagerTests
     {
-        private static InsertSqlStatment Insert(string name)
+        internal static InsertSqlStatment Insert(string name)
         {
             var insert = new InsertSqlStatment { Table = new SqlTable("People") };
             insert.Values.Add("Name", name);
@@ -171,13 +171,6 @@ namespace Utils.Tests
 
     public class SqlExecuterManagerTests
     {
-        private static InsertSqlStatment Insert(string name)
-        {
-            var insert = new InsertSqlStatment { Table = new SqlTable("People") };
-            insert.Values.Add("Name", name);
-            return insert;
-        }
-
         private static SelectSqlStatment SelectAll()
         {
             var select = new SelectSqlStatment();
@@ -194,7 +187,7 @@ namespace Utils.Tests
             using (var connection = new SqliteConnection(db.ConnectionString))
             {
                 var manager = new SqlExecuterManager(connection);
-                manager.ExecuteNonQuery(Insert("Cy"));
+                manager.ExecuteNonQuery(SqlStatmentManagerTests.Insert("Cy"));
                 Assert.Equal(3L, manager.ExecuteScaler(new SelectFunctionSqlStatment("COUNT(*) FROM [People]")));
                 Assert.Equal(ConnectionState.Closed, connection.State);
 
@@ -226,7 +219,7 @@ namespace Utils.Tests
             {
                 var manager = new SqlExecuterManager(connection);
                 manager.BeginTransaction();
-                manager.ExecuteNonQuery(Insert("Cy"));
+                manager.ExecuteNonQuery(SqlStatmentManagerTests.Insert("Cy"));
                 Assert.Equal(3L, manager.ExecuteScaler(new SelectFunctionSqlStatment("COUNT(*) FROM [People]")));
                 manager.RollBack();
                 connection.Close();
@@ -246,8 +239,8 @@ namespace Utils.Tests
                 DbTransaction transaction = first.CreateCrossManagerTransaction();
                 first.BeginTransaction(transaction);
                 second.BeginTransaction(transaction);
-                first.ExecuteNonQuery(Insert("Cy"));
-                second.ExecuteNonQuery(Insert("Dee"));
+                first.ExecuteNonQuery(SqlStatmentManagerTests.Insert("Cy"));
+                second.ExecuteNonQuery(SqlStatmentManagerTests.Insert("Dee"));
                 transaction.Commit();
                 connection.Close();
                 Assert.Equal(4L, db.Run("SELECT COUNT(*) FROM People"));

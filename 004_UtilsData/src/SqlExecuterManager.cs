@@ -10,7 +10,7 @@ namespace Utils.Data
 
     /// <summary>
     /// Runs SqlStatment objects on one shared connection, optionally inside a transaction it holds
-    /// until replaced.
+    /// until replaced or rolled back.
     /// </summary>
     public class SqlExecuterManager
     {
@@ -46,7 +46,7 @@ namespace Utils.Data
             if (_connection.State != ConnectionState.Open)
                 _connection.Open();
             // Every later command from CreateCommand is enlisted in this transaction until it is
-            // replaced.
+            // replaced or rolled back.
             _transcation = _connection.BeginTransaction();
         }
 
@@ -63,9 +63,10 @@ namespace Utils.Data
 
         public void RollBack()
         {
-            // Throws if no transaction was begun. The stored transaction is not cleared, so later
-            // commands still carry it.
+            // Throws if no transaction was begun. The stored transaction is cleared, so later
+            // commands run on their own.
             _transcation.Rollback();
+            _transcation = null;
         }
 
         public DbConnection Connection

@@ -15,6 +15,11 @@
         rows.Add(person);
     }
 
+    protected void NewPerson_ItemInserted(object sender, DetailsViewInsertedEventArgs e)
+    {
+        Grid.DataBind();
+    }
+
     protected void People_Updated(object sender, EntityEventArgs e)
     {
         var rows = Person.Rows(Application);
@@ -58,7 +63,7 @@
                 <utils:RadioButtonListField DataField="ShirtColorId" HeaderText="Shirt" DataSourceID="Colors" DataTextField="Name" DataValueField="Id" />
             </Columns>
         </asp:GridView>
-        <asp:DetailsView ID="NewPerson" runat="server" DataSourceID="People" DefaultMode="Insert" AutoGenerateRows="false">
+        <asp:DetailsView ID="NewPerson" runat="server" DataSourceID="People" DefaultMode="Insert" AutoGenerateRows="false" OnItemInserted="NewPerson_ItemInserted">
             <Fields>
                 <utils:BoundField DataField="Name" HeaderText="Name">
                     <Validators>

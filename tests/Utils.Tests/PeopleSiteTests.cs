@@ -74,8 +74,8 @@ namespace Utils.Tests
             Assert.Contains(">Name starts with a capital<", Insert(html));
             Assert.DoesNotContain("Dee", _site.Get("People.aspx"));
 
-            _site.Post("People.aspx", page, Row(insert, Target(insert, "Insert"), "Dee", "5", "2020-01-02", "3", "1"));
-            Assert.Matches(@"<td>\d+</td><td>Dee</td><td>5</td><td>2020-01-02</td><td>Green</td><td>Red</td>", Grid(_site.Get("People.aspx")));
+            html = _site.Post("People.aspx", page, Row(insert, Target(insert, "Insert"), "Dee", "5", "2020-01-02", "3", "1"));
+            Assert.Matches(@"<td>\d+</td><td>Dee</td><td>5</td><td>2020-01-02</td><td>Green</td><td>Red</td>", Grid(html));
         }
 
         [Fact]

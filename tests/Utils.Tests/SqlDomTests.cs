@@ -10,7 +10,7 @@ namespace Utils.Tests
         {
             var select = new SelectSqlStatment();
             var people = new SqlTable("People", "p");
-            select.Columns.Add(new SqlColumn("Id", people));
+            select.Columns.Add(new SqlColumn("Id", people, "PersonId"));
             select.Columns.Add(new SqlColumn("Name", people, "PersonName"));
             select.FromClause.Add(people);
             select.WhereClause.Add("Age", SqlCondition.GreaterThan, 20);
@@ -21,7 +21,7 @@ namespace Utils.Tests
         [Fact]
         public void Select_WritesColumnsAliasesWhereAndOrderBy()
         {
-            Assert.Equal("SELECT p.[Id],p.[Name] as PersonName FROM [People] p WHERE ( ( [Age] > @Age ) ) ORDER BY [Name]DESC",
+            Assert.Equal("SELECT p.[Id] as PersonId,p.[Name] as PersonName FROM [People] p WHERE ( ( [Age] > @Age ) ) ORDER BY [Name]DESC",
                 SelectAdults().ToString());
         }
 
@@ -38,7 +38,7 @@ namespace Utils.Tests
             select.OrderBy.Add("Name");
             select.OrderBy.Add("Age", "p", SqlOrderByType.Dessending);
 
-            Assert.Equal("SELECT  TOP 5  DISTINCT [p].*  FROM [People] p LEFT OUTER JOIN [Pets] q ON p.[Id] = q.[OwnerId] , [Toys] ORDER BY [Name]ASC,[p].[Age]DESC",
+            Assert.Equal("SELECT  DISTINCT  TOP 5 [p].*  FROM [People] p LEFT OUTER JOIN [Pets] q ON p.[Id] = q.[OwnerId] , [Toys] ORDER BY [Name]ASC,[p].[Age]DESC",
                 select.ToString());
             Assert.Throws<System.InvalidOperationException>(() => select.OrderBy.AddAll());
         }
@@ -109,10 +109,11 @@ namespace Utils.Tests
             proc.Parameters.Add("Id", SqlDbType.Int);
             proc.Parameters.Add("Name", SqlDbType.NVarChar, 50);
             proc.Parameters.Add("Age", SqlDbType.Int, (object)18);
+            proc.Parameters.Add("Nick", SqlDbType.NVarChar, 20, "Ann");
             proc.Parameters.Add("Total", SqlDbType.Int, true);
             proc.Statments.Add(new SelectFunctionSqlStatment("1"));
 
-            Assert.Equal("CREATE PROCEDURE GetAdults\n@Id Int\n , @Name NVarChar(50)\n , @Age Int = 18\n , @Total Int OUTPUT\n" +
+            Assert.Equal("CREATE PROCEDURE GetAdults\n@Id Int\n , @Name NVarChar(50)\n , @Age Int = 18\n , @Nick NVarChar(20) = 'Ann'\n , @Total Int OUTPUT\n" +
                 "\nAS\nBEGIN\nSET NOCOUNT ON;\nSELECT 1\nEND\n", proc.ToString());
         }
     }

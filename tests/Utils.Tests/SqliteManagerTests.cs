@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using Mono.Data.Sqlite;
 using Utils.Data;
 using Utils.Data.Excel;
@@ -97,6 +98,7 @@ namespace Utils.Tests
                 var table = new DataTable();
                 Manager(db, SqlDomTests.SelectAdults()).ExecuteDataTable(table);
                 Assert.Equal(1, table.Rows.Count);
+                Assert.Equal(new[] { "PersonId", "PersonName" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
                 Assert.Equal("Ann", table.Rows[0]["PersonName"]);
 
                 var distinct = new SelectSqlStatment { IsDistinct = true };
@@ -222,8 +224,7 @@ namespace Utils.Tests
                 manager.ExecuteNonQuery(SqlStatmentManagerTests.Insert("Cy"));
                 Assert.Equal(3L, manager.ExecuteScaler(new SelectFunctionSqlStatment("COUNT(*) FROM [People]")));
                 manager.RollBack();
-                connection.Close();
-                Assert.Equal(2L, db.Run("SELECT COUNT(*) FROM People"));
+                Assert.Equal(2L, manager.ExecuteScaler(new SelectFunctionSqlStatment("COUNT(*) FROM [People]")));
             }
         }
 

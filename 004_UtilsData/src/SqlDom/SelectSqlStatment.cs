@@ -62,14 +62,14 @@ namespace Utils.Data.SqlDom
             StringBuilder script = new StringBuilder();
             script.Append("SELECT ");
 
-            if (_iTop.HasValue )
-            {
-                script.Append(" TOP " + _iTop.Value.ToString() + " ");
-            }
-
             if (IsDistinct)
             {
                 script.Append(" DISTINCT ");
+            }
+
+            if (_iTop.HasValue )
+            {
+                script.Append(" TOP " + _iTop.Value.ToString() + " ");
             }
 
             script.Append(Columns.ToString());

@@ -23,8 +23,7 @@ namespace Utils.Data.SqlDom
            	 orderbys = new System.Collections.Generic.List<SqlOrderByType>();
         }
         /// <summary>
-        /// When set, every column after the first is written with ToAliasedString; the first is
-        /// always written plain.
+        /// When set, every column is written with ToAliasedString.
         /// </summary>
         public bool UserAliases
         {
@@ -120,7 +119,8 @@ namespace Utils.Data.SqlDom
                 else
                 {
                     StringBuilder ret = new StringBuilder();
-                    ret.Append(List[0].ToString());
+                    SqlColumn first = List[0] as SqlColumn;
+                    ret.Append(first != null ? first.ToAliasedString() : List[0].ToString());
                     if(_isInOrderby)
                         ret.Append(Enums.ToString(orderbys[0] ));
 

@@ -19,12 +19,9 @@ namespace Utils.Data.SqlDom
             param.IsOutput = IsOutput;
             InnerList.Add(param);
         }
-        /// <summary>
-        /// Size is not passed on; only the default value is used.
-        /// </summary>
         public void Add(string ParamName, System.Data.SqlDbType dbType, int Size, object defaultValue)
         {
-            InnerList.Add(new SqlParameter(ParamName, dbType, defaultValue));
+            InnerList.Add(new SqlParameter(ParamName, dbType, Size, defaultValue));
         }
         public void Add(string ParamName, System.Data.SqlDbType dbType)
         {

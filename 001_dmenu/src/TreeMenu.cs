@@ -261,7 +261,11 @@ namespace dmenu
 				flag=true;
 			}
 			if ((Page.Request.QueryString["ParentLevel"])!=null)
-				oldlevel   =System.Convert.ToInt32(Page.Request.QueryString["ParentLevel"].ToString());
+			{
+				//层级不是数字，或深于表的行数，不对应任何行
+				if (!int.TryParse(Page.Request.QueryString["ParentLevel"].ToString(), out oldlevel) || oldlevel >= _DataTableSource.Rows.Count)
+					return ;
+			}
 			oldlevel     =oldlevel+1;		
 			if (oldlevel>0)
 			{
@@ -286,12 +290,13 @@ namespace dmenu
 			{
 				string StrOpenImg = _Sty_OpenImg;
 				string StrCloseImg =_Sty_CloseImg;
+				string curTr = _Sty_Tr;
 				if (System.DBNull.Value !=dv[i][7])
 					StrOpenImg=dv[i][7].ToString ();
 				if (System.DBNull.Value !=dv[i][8])
 					StrCloseImg=dv[i][8].ToString ();
 				if (System.DBNull.Value !=dv[i][9])	
-					_Sty_Tr =" "+dv[i][9].ToString ();	
+					curTr =" "+dv[i][9].ToString ();	
 				
 				id="";
 				text="";
@@ -320,22 +325,23 @@ namespace dmenu
 				if (tempdt.DefaultView.Count>0)
 				{
 					tabledire.Append("<TD align='left' style='CURSOR: hand' onclick='dmenuloadThreadFollow("
-						+ id +","+oldlevel + ")' "+_Sty_Tr+">"+placeholderstring+
+						+ id +","+oldlevel + ")' "+curTr+">"+placeholderstring+
 						"<IMG id='dmenufollowImg"+id+"' src='"+StrOpenImg+"' loaded='no'>");
 					text="<span loaded='no'  style='CURSOR: hand'>"+ text +"</span>";
 				}
 				else
-					tabledire.Append("<TD align='left' "+_Sty_Tr +">"+ 
+					tabledire.Append("<TD align='left' "+curTr +">"+ 
 						placeholderstring+"<IMG id='dmenufollowImg"+id+"' src='"+StrCloseImg+"'>");
 
 				if (_EnableShowNo)
 					tabledire.Append(System.Convert.ToString(i+1) +".");			
-				if (_Sty_Link!="")
-					_Sty_Link=" "+ _Sty_Link;	
+				string curLink = _Sty_Link;
+				if (curLink!="")
+					curLink=" "+ curLink;	
 				if (strlink!="")
 					tabledire.Append( "<A target="+curTarget+" href="  +
 						strlink+" title='"+url+"'"
-						+ _Sty_Link +">"+ text +"</A></TD></TR>");
+						+ curLink +">"+ text +"</A></TD></TR>");
 				else
 					tabledire.Append(text+"</TD></TR>");
 				tabledire.Append("<TR id='dmenufollow" +id+"' style='DISPLAY: none'>"+
@@ -346,7 +352,7 @@ namespace dmenu
 			
 			if (flag==true)
 				strouttable = "<SCRIPT language=javascript>parent.eval(\"" + strjs+"\");"+
-					"parent.dmenufollowTd"+parentid+".innerHTML="+"\""+tabledire.ToString()+"\";</SCRIPT>";
+					"parent.dmenufollowTd"+parentid+".innerHTML="+"\""+tabledire.ToString().Replace("\\","\\\\").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n")+"\";</SCRIPT>";
 			else
 			{
 				this.strouttable="<SCRIPT language=javascript>"	+

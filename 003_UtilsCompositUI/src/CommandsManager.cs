@@ -29,9 +29,10 @@ namespace Utils.CompositUI
 
         public void InvokeCommand(string CommandName)
         {
-            // Throws if two commands share a name; if none matches, Cmd.Value is null and the cast
-            // call below fails.
+            // Throws if two commands share a name, and KeyNotFoundException if none matches.
             KeyValuePair<Type, object> Cmd = _registeredCommands.SingleOrDefault(t => ((ICommand)t.Value).CommandName == CommandName);
+            if (Cmd.Value == null)
+                throw new KeyNotFoundException("Command not registered: " + CommandName);
             ((ICommand)Cmd.Value).InvokeAction();
         }
 

@@ -78,10 +78,10 @@ namespace Utils.Images.Sqlite
         public static System.Drawing.Image FromBytes(byte[] bytes)
         {
             // Null bytes throw ArgumentNullException. Bytes that GDI+ cannot decode as an image
-            // throw ArgumentException.
+            // throw ArgumentException. The stream is left open: the image reads from it for as
+            // long as it lives.
             System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes);
             System.Drawing.Image img = new System.Drawing.Bitmap(ms);
-            ms.Close();
             return img;
         }
     }

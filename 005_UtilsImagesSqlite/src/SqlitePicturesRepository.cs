@@ -52,6 +52,7 @@ namespace Utils.Images.Sqlite
                 // InvalidCastException.
                 Picture pic = new Picture()
                 {
+                    PictureID = ID,
                     ContentType = dr[Picture.ContentTypeColumn].ToString(),
                     Height = dr[Picture.HeightColumn].ToInt32(),
                     Width = dr[Picture.WidthColumn].ToInt32(),

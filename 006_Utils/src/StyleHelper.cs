@@ -117,7 +117,7 @@ namespace Utils
                     if (i == 0)
                         strTextDec = listTextDec[i].ToString();
                     else
-                        strTextDec += ", " + listTextDec[i].ToString();
+                        strTextDec += " " + listTextDec[i].ToString();
                 }
                 sb.Append("text-decoration:" + strTextDec + ";");
             }

@@ -99,18 +99,22 @@ namespace Utils.Web.UI.WebControls
             }
         }
 
+        /// <summary>
+        /// Kept in a field, not in view state, which cannot serialize a Style.
+        /// </summary>
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public Style ExtenderButtonStyle
         {
             get
             {
-                return ViewState["ExtenderButtonStyle"] as Style;
+                return _extenderButtonStyle ?? (_extenderButtonStyle = new Style());
             }
             set
             {
-                ViewState["ExtenderButtonStyle"] = value;
+                _extenderButtonStyle = value;
             }
         }
+        private Style _extenderButtonStyle;
 
         /// <summary>
         /// Adds the calendar extender, and the popup button when enabled, after the base field

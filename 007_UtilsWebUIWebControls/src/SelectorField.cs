@@ -155,10 +155,11 @@ namespace Utils.Web.UI.WebControls
         {
             base.InitializeControl(cell);
             // Declared items are copied only when AppendDataBoundItems is set; otherwise binding
-            // to the data source would replace them.
+            // to the data source would replace them. Each row gets its own copies, so a selection
+            // in one row does not reach the others.
             if (AppendDataBoundItems)
             {
-                ((ListControl)cell.Controls[0]).Items.AddRange(Items.OfType<ListItem>().ToArray());
+                ((ListControl)cell.Controls[0]).Items.AddRange(Items.OfType<ListItem>().Select(i => new ListItem(i.Text, i.Value, i.Enabled) { Selected = i.Selected }).ToArray());
             }
         }
 

@@ -29,12 +29,16 @@ namespace Utils.Web.UI.WebControls
             set { ViewState["ErrorMessage"] = value; }
         }
 
+        /// <summary>
+        /// Kept in a field, not in view state, which cannot serialize a Style.
+        /// </summary>
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public Style Style
         {
-            get { return ViewState["Style"] as Style; }
-            set { ViewState["Style"] = value; }
+            get { return _style ?? (_style = new Style()); }
+            set { _style = value; }
         }
+        private Style _style;
 
         public ValidatorDisplay Display
         {

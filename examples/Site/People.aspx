@@ -58,7 +58,9 @@
                         <utils:CompareValidator Operator="GreaterThanEqual" Type="Integer" ValueToCompare="0" Text="Age is a whole number from 0" />
                     </Validators>
                 </utils:BoundField>
-                <utils:DateTimeField DataField="Born" HeaderText="Born" DataFormatString="{0:yyyy-MM-dd}" ApplyFormatInEditMode="true" />
+                <utils:DateTimeField DataField="Born" HeaderText="Born" DataFormatString="{0:yyyy-MM-dd}" ApplyFormatInEditMode="true">
+                    <ExtenderButtonStyle CssClass="calendar" />
+                </utils:DateTimeField>
                 <utils:DropDownField DataField="ColorId" HeaderText="Color" DataSourceID="Colors" DataTextField="Name" DataValueField="Id" />
                 <utils:RadioButtonListField DataField="ShirtColorId" HeaderText="Shirt" DataSourceID="Colors" DataTextField="Name" DataValueField="Id" />
             </Columns>
@@ -78,6 +80,18 @@
                 <asp:CommandField ShowInsertButton="true" ValidationGroup="Insert" />
             </Fields>
         </asp:DetailsView>
+        <asp:GridView ID="Shirts" runat="server" DataSourceID="People" AutoGenerateColumns="false">
+            <Columns>
+                <asp:BoundField DataField="Name" HeaderText="Name" />
+                <utils:DropDownField DataField="ShirtColorId" HeaderText="Shirt" ReadType="ReadOnlyFromList" AppendDataBoundItems="true">
+                    <Items>
+                        <asp:ListItem Value="1" Text="Red" />
+                        <asp:ListItem Value="2" Text="Blue" />
+                        <asp:ListItem Value="3" Text="Green" />
+                    </Items>
+                </utils:DropDownField>
+            </Columns>
+        </asp:GridView>
     </form>
 </body>
 </html>

@@ -45,6 +45,7 @@ namespace Utils.Tests
             var other = new Person { Name = "Ann" };
             Assert.True(list.Remove(other));
             Assert.False(list.Contains(ann));
+            Assert.False(list.Remove(new Person { Name = "Zed" }));
             list.Clear();
 
             Assert.Equal(0, list.Count);

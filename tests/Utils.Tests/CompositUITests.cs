@@ -60,7 +60,7 @@ namespace Utils.Tests
             Assert.Equal(new[] { "first", "second" }, calls);
             Assert.Same(command, commands.QueryCommand<ICommand>());
             Assert.Same(command, commands.Cast<object>().Single());
-            Assert.Throws<NullReferenceException>(() => commands.InvokeCommand("Load"));
+            Assert.Throws<KeyNotFoundException>(() => commands.InvokeCommand("Load"));
         }
 
         [Fact]

@@ -83,13 +83,14 @@ namespace Utils.Tests
         {
             string page = _site.Get("People.aspx");
             Assert.Contains("<td>1</td><td>Bob</td><td>40</td><td>1985-03-04</td><td>Blue</td><td>Green</td>", Grid(page));
+            Assert.Matches("<td>Bob</td><td><select [^>]*>\\s*<option value=\"1\">Red</option>\\s*<option value=\"2\">Blue</option>\\s*<option selected=\"selected\" value=\"3\">Green</option>", page);
 
             string edit = Grid(_site.Post("People.aspx", page, Event("Grid", "Edit$0")));
             Assert.Contains("<input type=\"text\" value=\"Bob\"", edit);
             Assert.Contains("<input type=\"text\" value=\"1985-03-04\"", edit);
             Assert.Contains("<option selected=\"selected\" value=\"2\">Blue</option>", edit);
             Assert.Matches("type=\"radio\" name=\"[^\"]*\" value=\"3\" checked=\"checked\"", edit);
-            Match button = Regex.Match(edit, "<input type=\"image\" name=\"[^\"]*\" id=\"([^\"]*btnExtener[^\"]*)\" src=\"/(WebResource.axd)\\?([^\"]*)\" /><span [^>]*data-target=\"([^\"]*)\" data-popup-button=\"\\1\" data-format=\"yyyy-MM-dd\"");
+            Match button = Regex.Match(edit, "<input type=\"image\" name=\"[^\"]*\" id=\"([^\"]*btnExtener[^\"]*)\" class=\"calendar\" src=\"/(WebResource.axd)\\?([^\"]*)\" /><span [^>]*data-target=\"([^\"]*)\" data-popup-button=\"\\1\" data-format=\"yyyy-MM-dd\"");
             Assert.True(button.Success, edit);
             Assert.Contains("id=\"" + button.Groups[4].Value + "\" title=\"Born\"", edit);
             Assert.Equal(200, _site.Status(button.Groups[2].Value, System.Web.HttpUtility.HtmlDecode(button.Groups[3].Value)));
@@ -117,6 +118,25 @@ namespace Utils.Tests
             Assert.Equal(names.OrderBy(n => n, System.StringComparer.Ordinal), names);
             html = _site.Post("People.aspx", html, Event("Grid", "Sort$Name"));
             Assert.Equal(names.Reverse(), Names(html));
+        }
+    }
+
+    public class StyleTests
+    {
+        [Fact]
+        public void Styles_StayOutOfTheSavedViewState()
+        {
+            var field = new DateTimeField();
+            ((IStateManager)field).TrackViewState();
+            field.ExtenderButtonStyle.CssClass = "calendar";
+            field.ExtenderButtonStyle = new System.Web.UI.WebControls.Style { CssClass = "picker" };
+            new ObjectStateFormatter().Serialize(((IStateManager)field).SaveViewState());
+
+            var validator = new RequiredValidator();
+            validator.TrackViewState();
+            validator.Style = new System.Web.UI.WebControls.Style { CssClass = "error" };
+            validator.SetDirty();
+            new ObjectStateFormatter().Serialize(validator.SaveViewState());
         }
     }
 

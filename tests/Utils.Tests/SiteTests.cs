@@ -42,9 +42,12 @@ namespace Utils.Tests
             html = _site.Get("Default.aspx", "parentid=3&ParentLevel=1");
             Assert.Contains("&nbsp;&nbsp;&nbsp;&nbsp;<IMG id='dmenufollowImg5'", html);
 
-            html = _site.Get("Default.aspx", "parentid=1x&ParentLevel=0");
-            Assert.DoesNotContain("SCRIPT", html);
-            Assert.DoesNotContain("<TABLE", html);
+            foreach (string query in new[] { "parentid=1x&ParentLevel=0", "parentid=1&ParentLevel=x", "parentid=1&ParentLevel=1000" })
+            {
+                html = _site.Get("Default.aspx", query);
+                Assert.DoesNotContain("SCRIPT", html);
+                Assert.DoesNotContain("<TABLE", html);
+            }
         }
 
         [Fact]
@@ -85,6 +88,14 @@ namespace Utils.Tests
 
     public class SchemaValidatorTests
     {
+        private class Provider : SchemaValidatorProvider
+        {
+            public override SchemaNodeCollection GetSchemas() { return null; }
+            public override SchemaFieldNodeCollection GetFields(string schemaName) { return null; }
+            public override SchemaFieldValidatorNodeCollection GetValidators(string fieldName, string schemaName) { return null; }
+            public override string[] Validate(string fieldName, string schemaName, object obj) { return null; }
+        }
+
         private static Dictionary<string, string> Attributes(params string[] pairs)
         {
             var attributes = new Dictionary<string, string>();
@@ -130,6 +141,17 @@ namespace Utils.Tests
             var provider = new XmlSchemavalidatorProvider();
             var e = Assert.Throws<FileNotFoundException>(() => provider.Initialize("missing", new System.Collections.Specialized.NameValueCollection()));
             Assert.Equal(".\\web.validators", e.FileName);
+        }
+
+        [Fact]
+        public void Provider_IsEnabledUnlessItsConfigurationSaysFalse()
+        {
+            var provider = new Provider();
+            provider.Initialize("plain", new System.Collections.Specialized.NameValueCollection());
+            Assert.True(provider.Enabled);
+            provider = new Provider();
+            provider.Initialize("off", new System.Collections.Specialized.NameValueCollection { { "enabled", "false" } });
+            Assert.False(provider.Enabled);
         }
     }
 }

@@ -149,10 +149,13 @@ namespace Utils.Collections
 
         /// <summary>
         /// Removes by the item's derived key, so any object with the same key removes the stored
-        /// one.
+        /// one. A key that is not stored gives false and raises no event.
         /// </summary>
         public bool Remove(T item)
         {
+            if (!Contains(item))
+                return false;
+
             //retira o item da tabela
             _innerList.Remove(GetHashCode(item));
 

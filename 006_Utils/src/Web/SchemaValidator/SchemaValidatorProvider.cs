@@ -26,14 +26,15 @@ namespace Utils.Web.SchemaValidator
 
         /// <summary>
         /// The base call takes the provider name from the configuration; "enabled" is then read
-        /// from the same attribute collection.
+        /// from the same attribute collection, and a missing or unreadable value leaves it true.
         /// </summary>
         public override void Initialize(string name, NameValueCollection config)
         {
             base.Initialize(name, config);
             String value = config["enabled"];
             Boolean enabled = true;
-            Boolean.TryParse(value,out enabled);
+            if (!Boolean.TryParse(value,out enabled))
+                enabled = true;
             Enabled = enabled;
         }
     }

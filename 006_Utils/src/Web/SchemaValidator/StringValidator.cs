@@ -39,7 +39,7 @@ namespace Utils.Web.SchemaValidator
                 // Throws when the length falls outside [MinLength, MaxLength] or a listed
                 // character appears, and the exception is turned into false.
                 System.Configuration.StringValidator check = new System.Configuration.StringValidator(this.MinLength, this.MaxLength, InvalidCharacters);
-                check.Validate(obj);
+                check.Validate(Convert.ToString(obj));
                 return true;
             }
             catch

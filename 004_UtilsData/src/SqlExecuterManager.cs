@@ -211,6 +211,7 @@ namespace Utils.Data
                 throw new Exception("Object type not supported");
             }
             bool bShouldCloseConnection = false;
+            DbDataReader reader = null;
             DbCommand command = CreateCommand(statment);
             lock (_connection)
             {
@@ -222,9 +223,9 @@ namespace Utils.Data
                         bShouldCloseConnection = true;
                     }
 
-                    // The reader is not closed here. It stays open on the connection until the
-                    // connection closes.
-                    DbDataReader reader = command.ExecuteReader();
+                    // Closed in finally, before output parameters are read, so the connection is free
+                    // for the next command.
+                    reader = command.ExecuteReader();
 
                     // Single Value Entity
                     if (entity.Type == DataEntityObjectType.Item)
@@ -304,6 +305,8 @@ namespace Utils.Data
                 }
                 finally
                 {
+                    if (reader != null)
+                        reader.Close();
                     // Unlike the other Execute methods, the entity is passed so the statement can
                     // write output values into it.
                     statment.GetDataFromParam(EntityObject, command.Parameters);
@@ -338,7 +341,7 @@ namespace Utils.Data
             if (Convert.IsDBNull(value))
             {
                 // DBNull is a reference type, so this branch never throws and every DBNull becomes
-                // null. Setting null on a value-type member makes the reflection call fail.
+                // null. Setting null on a value-type member gives it its default, e.g. 0.
                 if (value.GetType().IsValueType)
                 {
                     throw new Exception("Invalid Value Type in any DataEntity");
@@ -470,6 +473,16 @@ namespace Utils.Data.SqlDom
                 }
             }
             return Entity;
+        }
+
+        /// <summary>
+        /// A value written into the SQL text: null gives NULL, anything else IfStringAddQuates.
+        /// </summary>
+        public static string FormatInlineValue(object value)
+        {
+            if (value == null)
+                return "NULL";
+            return IfStringAddQuates(value.ToString());
         }
 
         public static object IfNullReturnDBNull(object value)

@@ -61,11 +61,15 @@ namespace Utils.Data
             set 
             {
                 _connection = value;
-                // Replacing the connection keeps the existing command and its parameters. That
-                // command stays bound to the old connection.
+                // Replacing the connection keeps the existing command and its parameters, and
+                // moves that command to the new connection.
                 if (_command == null && value != null)
                 {
                     _command = _connection.CreateCommand();
+                }
+                else if (_command != null)
+                {
+                    _command.Connection = value;
                 }
             }
         }
@@ -206,10 +210,10 @@ namespace Utils.Data
                     _command.CommandText = Text;
                     _command.CommandType = CommandType;
 
-                    // The reader is not disposed here; CloseConnection in finally closes an owned
-                    // connection. With a caller's connection the reader stays open.
-                    DbDataReader reader = _command.ExecuteReader(CommandBehavior.CloseConnection);
-                    dataObject.LoadObject(reader);
+                    // The reader is closed here, which leaves a caller's connection open;
+                    // CloseConnection in finally closes an owned connection.
+                    using (DbDataReader reader = _command.ExecuteReader())
+                        dataObject.LoadObject(reader);
                 }
                 catch (Exception e)
                 {
@@ -224,7 +228,7 @@ namespace Utils.Data
 
         /// <summary>
         /// No finally: the caller must close the reader. For an owned connection, closing the
-        /// reader also closes the connection.
+        /// reader also closes the connection; if no reader is made, the catch closes it.
         /// </summary>
         public virtual DbDataReader ExecuteDataReader()
         {
@@ -247,6 +251,7 @@ namespace Utils.Data
                 }
                 catch (Exception e)
                 {
+                    CloseConnection();
                     throw TranslateException(e);
                 }
             }

@@ -41,6 +41,12 @@ namespace Utils.Tests
             Assert.Equal("SELECT  DISTINCT  TOP 5 [p].*  FROM [People] p LEFT OUTER JOIN [Pets] q ON p.[Id] = q.[OwnerId] , [Toys] ORDER BY [Name]ASC,[p].[Age]DESC",
                 select.ToString());
             Assert.Throws<System.InvalidOperationException>(() => select.OrderBy.AddAll());
+
+            select.OrderBy.RemoveAt(0);
+            Assert.EndsWith("ORDER BY [p].[Age]DESC", select.ToString());
+            select.OrderBy.Clear();
+            select.OrderBy.Add("Id");
+            Assert.EndsWith("ORDER BY [Id]ASC", select.ToString());
         }
 
         [Fact]
@@ -66,6 +72,8 @@ namespace Utils.Tests
             Assert.Equal("INSERT INTO [People] ( [Name] , [Age]) Values( @Name , @Age) ", insert.ToString());
             insert.Values.UseInlineValues = true;
             Assert.Equal("INSERT INTO [People] ( [Name] , [Age]) Values( 'Ann' , 30) ", insert.ToString());
+            insert.Values.Add("Nick", null);
+            Assert.Equal("INSERT INTO [People] ( [Name] , [Age] , [Nick]) Values( 'Ann' , 30 , NULL) ", insert.ToString());
             Assert.Throws<System.Exception>(() => new InsertSqlStatment().ToString());
 
             var update = new UpdateSqlStatment { Table = new SqlTable("People") };
@@ -73,6 +81,11 @@ namespace Utils.Tests
             Assert.Equal("UPDATE [People] SET [Age] = @Age ", update.ToString());
             update.Where.Add("Name", "Ann");
             Assert.Equal("UPDATE [People] SET [Age] = @Age  WHERE ( ( [Name] = @Name ) )", update.ToString());
+            update.Where = new SqlWhereCollection();
+            update.Where.Add("Id", 2);
+            update.Set.UseInlineValues = true;
+            update.Set.Add("Nick", null);
+            Assert.Equal("UPDATE [People] SET [Age] = @Age , [Nick] = NULL  WHERE ( ( [Id] = @Id ) )", update.ToString());
 
             var delete = new DeleteSqlStatment { Table = new SqlTable("People") };
             Assert.Equal("DELETE FROM [People] ", delete.ToString());
@@ -83,7 +96,7 @@ namespace Utils.Tests
 
             var set = new SetSqlStatment();
             set.SetParamter("Total", 3);
-            Assert.Equal("SET @Total = 3", set.ToString());
+            Assert.Equal("SET @Total = @TotalValue", set.ToString());
             Assert.Equal("SELECT @@IDENTITY", new SelectIDSqlStatment().ToString());
             Assert.Equal("SELECT max(2, 5)", new SelectFunctionSqlStatment("max(2, 5)").ToString());
             Assert.Equal("AddNumbers", new StoredProcedureCallSqlStatment { ProcedureName = "AddNumbers" }.ToString());
@@ -91,7 +104,7 @@ namespace Utils.Tests
             var batch = new SqlStatmentCollection { StatmentSeparetor = ";" };
             batch.Add(new SelectIDSqlStatment());
             batch.Add(set);
-            Assert.Equal("SELECT @@IDENTITY\n\r ; \n\rSET @Total = 3", batch.ToString());
+            Assert.Equal("SELECT @@IDENTITY\n\r ; \n\rSET @Total = @TotalValue", batch.ToString());
         }
 
         [Fact]

@@ -30,9 +30,11 @@ namespace Utils.Tests
     public class NameLoader : IDataLoader
     {
         public List<string> Names = new List<string>();
+        public IDataReader Reader;
 
         public void LoadObject(IDataReader reader)
         {
+            Reader = reader;
             while (reader.Read())
                 Names.Add((string)reader["Name"]);
         }
@@ -130,9 +132,37 @@ namespace Utils.Tests
                 var loader = new NameLoader();
                 Manager(db, all).ExecuteDataObject(loader);
                 Assert.Equal(new[] { "Ann", "Bob" }, loader.Names);
+                using (var first = new SqliteConnection(db.ConnectionString))
+                using (var second = new SqliteConnection(db.ConnectionString))
+                {
+                    var onConnection = new SqlStatmentManager(first);
+                    onConnection.Statments.Add(all);
+                    onConnection.Connection = second;
+                    loader = new NameLoader();
+                    onConnection.ExecuteDataObject(loader);
+                    Assert.Equal(new[] { "Ann", "Bob" }, loader.Names);
+                    Assert.True(loader.Reader.IsClosed);
+                    Assert.Equal(ConnectionState.Open, second.State);
+                }
+
+                var adults = new SelectSqlStatment();
+                adults.Columns.Add("Id");
+                adults.FromClause.Add("People");
+                adults.WhereClause.Add("Age", SqlCondition.GreaterThan, 20);
+                var named = new SelectSqlStatment();
+                named.Columns.Add("Name");
+                named.FromClause.Add("People");
+                named.WhereClause.UseInlineValues = true;
+                ((System.Collections.IList)named.WhereClause).Add("[Id]");
+                named.WhereClause.In(adults);
+                var found = new DataTable();
+                Manager(db, named).ExecuteDataTable(found);
+                Assert.Equal("Ann", found.Rows.Cast<DataRow>().Single()[0]);
 
                 var delete = new DeleteSqlStatment { Table = new SqlTable("People") };
                 delete.Where.Add("Age", SqlCondition.LessThan, 20);
+                delete.Where.And();
+                delete.Where.Add("Age", SqlCondition.GreaterThan, 10);
                 Manager(db, delete).ExecuteNonQuery();
                 Assert.Equal(1L, db.Run("SELECT COUNT(*) FROM People"));
             }

@@ -77,6 +77,36 @@ namespace Utils.Tests
         }
 
         [Fact]
+        public void ExecuteObjectLeavesTheOpenConnectionFree()
+        {
+            using (var connection = new MySqlConnection(_connectionString))
+            {
+                connection.Open();
+                var manager = new SqlExecuterManager(connection);
+                var person = new PersonEntity();
+                manager.ExecuteObject(new SelectFunctionSqlStatment("'Ann' AS Name, CAST(30 AS SIGNED) AS Age"), person);
+                Assert.Equal("Ann", person.Name);
+                Assert.Equal(1, Convert.ToInt32(manager.ExecuteScaler(new SelectFunctionSqlStatment("1"))));
+            }
+        }
+
+        [Fact]
+        public void SetStatementBindsItsValue()
+        {
+            using (var manager = new SqlStatmentManager(_connectionString + ";Allow User Variables=true", "MySqlConnector"))
+            {
+                var set = new SetSqlStatment();
+                set.SetParamter("Total", "O'Neil");
+                manager.Statments.StatmentSeparetor = ";";
+                manager.Statments.Add(set);
+                manager.Statments.Add(new SelectFunctionSqlStatment("@Total"));
+                var table = new DataTable();
+                manager.ExecuteDataTable(table);
+                Assert.Equal("O'Neil", table.Rows[0][0]);
+            }
+        }
+
+        [Fact]
         public void UnknownProcedureReachesTheCallerAsTheProvidersException()
         {
             using (var manager = new SqlStoredProcedureManager(_connectionString, "MySqlConnector") { ProcedureName = "NoSuchProcedure" })

@@ -158,7 +158,7 @@ namespace Utils.Data.Excel
             {
                 OpenConnection();
                 return 
-                    Connection.GetSchema("BASE_TABLE");
+                    Connection.GetSchema("Tables");
             }
             catch (Exception ex)
             {

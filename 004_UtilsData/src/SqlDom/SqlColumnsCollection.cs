@@ -74,6 +74,21 @@ namespace Utils.Data.SqlDom
         }
 
         /// <summary>
+        /// Clear, Remove and RemoveAt take the directions with the columns, so the two lists stay in
+        /// step.
+        /// </summary>
+        protected override void OnClearComplete()
+        {
+            if (_isInOrderby)
+                orderbys.Clear();
+        }
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            if (_isInOrderby)
+                orderbys.RemoveAt(index);
+        }
+
+        /// <summary>
         /// Not allowed in ORDER BY mode, because no direction entry would be added and the indexes
         /// would go out of step.
         /// </summary>

@@ -68,7 +68,7 @@ namespace Utils.Data.SqlDom
             {
                 return Column.ToString() + " = " + _value.Key.ToString();
             }
-            return Column.ToString() + " = " + HelperStringFormater.IfStringAddQuates(_value.Value.ToString());
+            return Column.ToString() + " = " + HelperStringFormater.FormatInlineValue(_value.Value);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Utils.Data.SqlDom
             columns.Append(clause.Column.ToString());
             if (this.UseInlineValues)
             {
-                values.Append(HelperStringFormater.IfStringAddQuates(clause.Entry.Value.ToString()));
+                values.Append(HelperStringFormater.FormatInlineValue(clause.Entry.Value));
             }
             else
             {
@@ -60,7 +60,7 @@ namespace Utils.Data.SqlDom
                 columns.Append(clause.Column.ToString());
                 if (this.UseInlineValues)
                 {
-                    values.Append(HelperStringFormater.IfStringAddQuates(clause.Entry.Value.ToString()));
+                    values.Append(HelperStringFormater.FormatInlineValue(clause.Entry.Value));
                 }
                 else
                 {

@@ -77,7 +77,8 @@ namespace Utils.Data.SqlDom
             _Column = new SqlColumn(ColumnName);
             _Condition = Condition;
             // The parameter name comes from the column name, e.g. "Price" gives "@Price". Two
-            // conditions on the same column in one statement share that name.
+            // conditions on the same column in one statement share that name until
+            // SqlWhereCollection.GetParamns renames the later one.
             _entry = new DictionaryEntry(HelperStringFormater.FormatParam(ColumnName), Value);
             _useInlineValues = false;
         }

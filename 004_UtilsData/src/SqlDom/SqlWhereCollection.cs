@@ -112,9 +112,8 @@ namespace Utils.Data.SqlDom
 
         internal void GetParamns(DbCommand command)
         {
-            if (this.UseInlineValues)
-                return;
-
+            // Each clause answers for its own inline setting, so nested collections and
+            // sub-queries still add their parameters when this collection writes inline values.
             foreach (object item in this)
             {
                 if (item is SqlWhereClause)

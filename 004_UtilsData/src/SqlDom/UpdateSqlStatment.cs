@@ -16,8 +16,8 @@ namespace Utils.Data.SqlDom
 
 		public UpdateSqlStatment()
 		{ 
-			// The where collection writes its own WHERE keyword; replacing it through the setter
-			// drops this setting.
+			// The where collection writes its own WHERE keyword; the setter turns it on for a
+			// replacing collection too.
 			_where.UseWhereWord = true;
 		} 
 
@@ -29,7 +29,7 @@ namespace Utils.Data.SqlDom
 		public SqlWhereCollection Where
 		{ 
 			get {return _where; }
-			set {_where = value; }
+			set {_where = value; _where.UseWhereWord = true; }
 		} 
 
 		public SqLSetCollection Set

@@ -237,11 +237,11 @@ namespace dmenu
 		{
 			string id="";
 			string text="";
+			string parent="";
 			string title="";
-			string url="";
 			System.Text.StringBuilder tabledire = new System.Text.StringBuilder();
 			string strjs="";
-			bool flag=false;
+			bool ischild=false;
 			int oldlevel = -1;
 			string placeholderstring="";
 			string strlink="";
@@ -250,20 +250,20 @@ namespace dmenu
 			//如果没有数据，返回空白
 			if (_DataTableSource==null)
 				return ;
-			string textcol = _DataTableSource.Columns[2].Caption.ToString() ;
+			string parentcol = _DataTableSource.Columns[2].Caption ;
 			if ((Page.Request.QueryString["parentid"])!=null)
 			{
-				parentid   =Page.Request.QueryString["parentid"].ToString().Replace("\'","");
+				parentid   =Page.Request.QueryString["parentid"].Replace("\'","");
 				int parentvalue;
 				if (!int.TryParse(parentid, out parentvalue))
 					return ;
 				parentid = parentvalue.ToString();
-				flag=true;
+				ischild=true;
 			}
 			if ((Page.Request.QueryString["ParentLevel"])!=null)
 			{
 				//层级不是数字，或深于表的行数，不对应任何行
-				if (!int.TryParse(Page.Request.QueryString["ParentLevel"].ToString(), out oldlevel) || oldlevel >= _DataTableSource.Rows.Count)
+				if (!int.TryParse(Page.Request.QueryString["ParentLevel"], out oldlevel) || oldlevel >= _DataTableSource.Rows.Count)
 					return ;
 			}
 			oldlevel     =oldlevel+1;		
@@ -273,19 +273,16 @@ namespace dmenu
 					placeholderstring+=_Sty_placeholder;
 			}
 
-			DataTable dt = new DataTable();
-			dt = _DataTableSource;
 			//如果没有数据，返回空白
 			if ((_DataTableSource==null)||(_DataTableSource.Rows.Count<1))
 				return ;
-			DataView dv = new DataView(dt);
-			if (flag==true)
-				dv.RowFilter   = textcol +"=" + parentid;
+			DataView dv = new DataView(_DataTableSource);
+			if (ischild==true)
+				dv.RowFilter   = parentcol +"=" + parentid;
 			else				
-				dv.RowFilter =textcol+"=min(" + textcol  +")";
+				dv.RowFilter =parentcol+"=min(" + parentcol  +")";
 
 
-				DataTable tempdt = _DataTableSource;
 			for (int i=0;i<dv.Count ;i++)
 			{
 				string StrOpenImg = _Sty_OpenImg;
@@ -300,8 +297,8 @@ namespace dmenu
 				
 				id="";
 				text="";
+				parent="";
 				title="";
-				url="";
 				strlink = "";
 				string curTarget = _Sty_UrlTarget;
 				if (dv[i][0]!=System.DBNull.Value)
@@ -309,20 +306,20 @@ namespace dmenu
 				if (dv[i][1]!=System.DBNull.Value)
 					text=dv[i][1].ToString ();
 				if (dv[i][2]!=System.DBNull.Value)
-					title=dv[i][2].ToString ();
+					parent=dv[i][2].ToString ();
 				if (dv[i][3]!=System.DBNull.Value)
-					url=dv[i][3].ToString ();
+					title=dv[i][3].ToString ();
 				if (dv[i][4]!=System.DBNull.Value)
 					strlink=dv[i][4].ToString ();
 				if (dv[i][5]!=System.DBNull.Value)
 					curTarget=dv[i][5].ToString ();
 
-				tempdt.DefaultView.RowFilter =  textcol +"="+System.Convert.ToInt32(id);
+				_DataTableSource.DefaultView.RowFilter =  parentcol +"="+System.Convert.ToInt32(id);
 				tabledire.Append(  "<TABLE " +_Sty_Table+">"+
 					"<TR onmouseover='Dmenu_tr_onmouseover(this)' onmouseout='Dmenu_tr_onmouseout(this)'>");	
 				strjs=strjs+"var openimg" +id+"='"+StrOpenImg +"';"+
 					"var closeimg" +id+"='"+StrCloseImg +"';";
-				if (tempdt.DefaultView.Count>0)
+				if (_DataTableSource.DefaultView.Count>0)
 				{
 					tabledire.Append("<TD align='left' style='CURSOR: hand' onclick='dmenuloadThreadFollow("
 						+ id +","+oldlevel + ")' "+curTr+">"+placeholderstring+
@@ -340,7 +337,7 @@ namespace dmenu
 					curLink=" "+ curLink;	
 				if (strlink!="")
 					tabledire.Append( "<A target="+curTarget+" href="  +
-						strlink+" title='"+url+"'"
+						strlink+" title='"+title+"'"
 						+ curLink +">"+ text +"</A></TD></TR>");
 				else
 					tabledire.Append(text+"</TD></TR>");
@@ -350,7 +347,7 @@ namespace dmenu
 			}
 
 			
-			if (flag==true)
+			if (ischild==true)
 				strouttable = "<SCRIPT language=javascript>parent.eval(\"" + strjs+"\");"+
 					"parent.dmenufollowTd"+parentid+".innerHTML="+"\""+tabledire.ToString().Replace("\\","\\\\").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n")+"\";</SCRIPT>";
 			else

@@ -10,10 +10,10 @@ namespace System
         {
             // A Guid is 16 bytes, so Base64 gives 24 characters ending in "==".
             string base64 = Convert.ToBase64String(target.ToByteArray());
-            string firstRePlace = base64.Replace("/", "_").Replace("+", "-");
+            string urlSafe = base64.Replace("/", "_").Replace("+", "-");
             // Dropping the two padding characters leaves 22; the slash and plus swaps keep the
             // text URL-safe.
-            return firstRePlace.Substring(0, 22);
+            return urlSafe.Substring(0, 22);
         }
 
         [DebuggerStepThrough]

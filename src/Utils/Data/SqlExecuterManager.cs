@@ -24,9 +24,9 @@ namespace Utils.Data
             // The provider namespace is taken from the connection's type name with its last
             // segment cut off, e.g. "System.Data.SqlClient.SqlConnection" gives
             // "System.Data.SqlClient". This relies on the connection type not overriding ToString.
-            string sConnectionString = _connection.ToString();
-            int point = sConnectionString.LastIndexOf(".");
-            _factory = DbProviderFactories.GetFactory(sConnectionString.Substring(0, point));
+            string connectionTypeName = _connection.ToString();
+            int point = connectionTypeName.LastIndexOf(".");
+            _factory = DbProviderFactories.GetFactory(connectionTypeName.Substring(0, point));
             _transcation = null;
         }
 

@@ -40,8 +40,7 @@ namespace Utils.Data.SqlDom
             StringBuilder values = new StringBuilder();
             columns.Append("( ");
             values.Append("( ");
-            object item = List[0];
-            SqlSetValueClause clause = (SqlSetValueClause)item;
+            SqlSetValueClause clause = (SqlSetValueClause)List[0];
             columns.Append(clause.Column.ToString());
             if (this.UseInlineValues)
             {
@@ -55,8 +54,7 @@ namespace Utils.Data.SqlDom
             {
                 columns.Append(" , ");
                 values.Append(" , ");
-                item = List[iLoop];
-                clause = (SqlSetValueClause)item;
+                clause = (SqlSetValueClause)List[iLoop];
                 columns.Append(clause.Column.ToString());
                 if (this.UseInlineValues)
                 {

@@ -54,7 +54,7 @@ namespace Utils.Data.SqlDom
             for (int x = 1; x < Count; x++)
             {
                 ret.Append(" , ");
-                ret.Append(((SqlParameter)InnerList[x]).ToString() + "\n");
+                ret.Append(InnerList[x].ToString() + "\n");
             }
             return ret.ToString();
         }

@@ -81,8 +81,7 @@ namespace Utils.Images.Sqlite
             // throw ArgumentException. The stream is left open: the image reads from it for as
             // long as it lives.
             System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes);
-            System.Drawing.Image img = new System.Drawing.Bitmap(ms);
-            return img;
+            return new System.Drawing.Bitmap(ms);
         }
     }
 

@@ -10,14 +10,14 @@ namespace Utils.Images.Sqlite
     /// </summary>
     public class SqlitePicturesRepository : IPicturesRepository
     {
-        private string settings;
+        private string _connectionString;
         /// <summary>
         /// 创建连接SQLite数据库的图片存储数据源
         /// </summary>
         /// <param name="ConnectionString">SQLite数据库连接字符串</param>
         public SqlitePicturesRepository(string ConnectionString)
         {
-            settings = ConnectionString;
+            _connectionString = ConnectionString;
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Utils.Images.Sqlite
         /// </summary>
         private SqlStatmentManager CreateManager(params SqlStatment[] Statments)
         {
-            SqlStatmentManager manager = new SqlStatmentManager(settings, "System.Data.SQLite");
+            SqlStatmentManager manager = new SqlStatmentManager(_connectionString, "System.Data.SQLite");
             foreach (SqlStatment sql in Statments)
                 manager.Statments.Add(sql);
             return manager;
@@ -50,14 +50,14 @@ namespace Utils.Images.Sqlite
             {
                 // A NULL Picture column comes back as DBNull, and the byte[] cast then throws
                 // InvalidCastException.
-                Picture pic = new Picture()
+                return new Picture()
                 {
                     PictureID = ID,
                     ContentType = dr[Picture.ContentTypeColumn].ToString(),
                     Height = dr[Picture.HeightColumn].ToInt32(),
                     Width = dr[Picture.WidthColumn].ToInt32(),
                     PictureAsBytes = (byte[])dr[Picture.PictureColumn]
-                }; return pic;
+                };
             }
             // An unknown ID yields null rather than an exception.
             return null;

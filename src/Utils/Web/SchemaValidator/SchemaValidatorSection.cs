@@ -100,7 +100,7 @@ namespace Utils.Web.SchemaValidator
         public Boolean Enabled
         {
             get { return (Boolean)(this[_propEnabled]); }
-            set { this[_propEnabled] = (Boolean)value; }
+            set { this[_propEnabled] = value; }
         }
 
         [ConfigurationProperty("providers")]

@@ -71,8 +71,8 @@ namespace Utils.Web.UI.WebControls
         {
             // Builds a fresh entity from the form values; properties with no value stay at their
             // defaults.
-            object t = Activator.CreateInstance(_dataSource.EntityType);
-            foreach (var prop in t.GetType().GetProperties())
+            object entity = Activator.CreateInstance(_dataSource.EntityType);
+            foreach (var prop in entity.GetType().GetProperties())
             {
                 object oVal = values[prop.Name];
                 if (oVal != null && prop.CanWrite)
@@ -83,18 +83,18 @@ namespace Utils.Web.UI.WebControls
                         oVal = Convert.ChangeType(oVal, Nullable.GetUnderlyingType(prop.PropertyType));
                     else
                         oVal = Convert.ChangeType(oVal, prop.PropertyType);
-                    prop.SetValue(t, oVal, null);
+                    prop.SetValue(entity, oVal, null);
                 }
             }
 
-            _dataSource.OnInserted(_dataSource, new EntityEventArgs(t));
+            _dataSource.OnInserted(_dataSource, new EntityEventArgs(entity));
             // Always reports one affected row, whatever the handler did.
             return 1;
         }
         protected override int ExecuteUpdate(System.Collections.IDictionary keys, System.Collections.IDictionary values, System.Collections.IDictionary oldValues)
         {
-            object t = Activator.CreateInstance(_dataSource.EntityType);
-            foreach (var prop in t.GetType().GetProperties())
+            object entity = Activator.CreateInstance(_dataSource.EntityType);
+            foreach (var prop in entity.GetType().GetProperties())
             {
                 // Edited values win; key values fill properties that were not edited, such as the
                 // id.
@@ -103,10 +103,10 @@ namespace Utils.Web.UI.WebControls
                 {
                     // As in ExecuteInsert, a Nullable<T> property takes the value converted to T.
                     oVal = Convert.ChangeType(oVal, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
-                    prop.SetValue(t, oVal, null);
+                    prop.SetValue(entity, oVal, null);
                 }
             }
-            _dataSource.OnUpdated(_dataSource, new EntityEventArgs(t));
+            _dataSource.OnUpdated(_dataSource, new EntityEventArgs(entity));
             return 1;
         }
         public override bool CanDelete

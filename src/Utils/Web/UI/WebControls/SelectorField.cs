@@ -103,10 +103,10 @@ namespace Utils.Web.UI.WebControls
             }
             else
             {
-                var extractValuesFromCell = cell.Controls[0] as ListControl;
+                var list = cell.Controls[0] as ListControl;
                 // In every other state the cell's first control is the list created in
                 // InitializeCell, and its selected value is what gets stored.
-                dictionary.Add(DataField, extractValuesFromCell.SelectedValue);
+                dictionary.Add(DataField, list.SelectedValue);
             }
         }
 
@@ -167,8 +167,8 @@ namespace Utils.Web.UI.WebControls
         {
             var lst = (ListControl)sender;
             // The row's data item comes from the list's naming container, which is the grid row.
-            object o = DataBinder.GetDataItem(lst.NamingContainer);
-            object value = DataBinder.GetPropertyValue(o, DataField);
+            object dataItem = DataBinder.GetDataItem(lst.NamingContainer);
+            object value = DataBinder.GetPropertyValue(dataItem, DataField);
             SetSelection(lst, value);
         }
 
@@ -188,7 +188,7 @@ namespace Utils.Web.UI.WebControls
 
         protected override void OnDataBindField(object sender, global::System.EventArgs e)
         {
-            var txt = (TableCell)sender;
+            var cell = (TableCell)sender;
             // The data source is looked up in the naming container of the grid, so it must sit
             // beside the grid, not inside a row.
             var ds = (IDataSource)Control.NamingContainer.FindControl(DataSourceID);
@@ -199,18 +199,17 @@ namespace Utils.Web.UI.WebControls
                 DataSourceSelectArguments args = DataSourceSelectArguments.Empty;
                 view.Select(args, delegate(IEnumerable datasource)
                 {
-                    object DataItem = DataBinder.GetDataItem(txt.NamingContainer);
+                    object DataItem = DataBinder.GetDataItem(cell.NamingContainer);
                     // Finds lookup entries whose DataValueField equals this row's DataField value;
                     // the text from the first match is shown.
-                    var ele = from object curX in datasource.OfType<object>()
-                        let cur = curX
+                    var texts = from cur in datasource.OfType<object>()
                         where DataBinder.GetPropertyValue(cur, DataValueField)
                             .Equals(DataBinder.GetPropertyValue(DataItem, DataField))
-                        select DataBinder.GetPropertyValue(curX, DataTextField);
+                        select DataBinder.GetPropertyValue(cur, DataTextField);
                     // When nothing matches, the cell text stays as it was.
-                    if (ele.Count() > 0)
+                    if (texts.Count() > 0)
                     {
-                        txt.Text = ele.First().ToString();
+                        cell.Text = texts.First().ToString();
                     }
                 });
             }
